@@ -7,6 +7,7 @@ using System.Timers;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
+using System.Windows.Media;
 namespace WpfApplication1
 {
     public partial class Typhon : Window
@@ -87,9 +88,29 @@ namespace WpfApplication1
             }
 
         }
-        private void btnZone3_Click(object sender, RoutedEventArgs e)
+        /// <summary>
+        /// Opens the colour picker in Basic mode for the zone in the button's name, with the
+        /// profile that MyCombo shows.
+        /// </summary>
+        private void btnZone_Click(object sender, RoutedEventArgs e)
         {
+            int iZone = Convert.ToInt32(((Button)sender).Name.Substring("btnZone".Length));
+            new TyphonHSL(Top, Left, iZone, ZoneColorChanged, 1, MyCombo.Text, "").Show();
+        }
 
+        /// <summary>
+        /// Paints the zone's button with the picked colour, or every zone button after Apply to all.
+        /// </summary>
+        private void ZoneColorChanged(String P, int zone, bool bPressed, bool bAll)
+        {
+            Brush brush = (Brush)new BrushConverter().ConvertFromString("#FF" + P);
+            foreach (Button btnZone in ZoneColorsCav.Children)
+            {
+                if (bAll || btnZone.Name == "btnZone" + zone)
+                {
+                    btnZone.Background = brush;
+                }
+            }
         }
 
 

@@ -539,7 +539,7 @@ namespace WpfApplication1
                     }
                     
                 }
-                MouseHook.OnMouseUp -= null;
+                MouseHook.OnMouseDown -= ChkMouseDown;
                 this.Close();
             }
         }
