@@ -769,15 +769,18 @@ namespace WpfApplication1
         private void MouseMoved(object sender, Point e)
         {
             _isPressed = false;
+            MouseHook.OnMouseUp -= MouseMoved;
         }
         private void BMouseMoved(object sender, Point e)
         {
             _isBPressed = false;
+            MouseHook.OnMouseUp -= BMouseMoved;
         }
 
         private void SMouseMoved(object sender, Point e)
         {
             _isSPressed = false;
+            MouseHook.OnMouseUp -= SMouseMoved;
         }
 
         private void SliderB_MouseMove(object sender, MouseEventArgs e)
@@ -793,6 +796,7 @@ namespace WpfApplication1
                     if (_templateCanvasB == null) return;
                 }
                 Point position = e.GetPosition(_templateCanvasB);
+                MouseHook.OnMouseUp -= BMouseMoved;
                 MouseHook.OnMouseUp += BMouseMoved;
                 // Calculate Angle
                 double angle = MyHelper.GetAngleSL(position, 59);
@@ -830,6 +834,7 @@ namespace WpfApplication1
                     if (_templateCanvasS == null) return;
                 }
                 Point position = e.GetPosition(_templateCanvasS);
+                MouseHook.OnMouseUp -= SMouseMoved;
                 MouseHook.OnMouseUp += SMouseMoved;
                 // Calculate Angle
                 double angle = MyHelper.GetAngleSatu(position, 59);
@@ -861,6 +866,7 @@ namespace WpfApplication1
                     if (_templateCanvas == null) return;
                 }
                 Point position = e.GetPosition(_templateCanvas);
+                MouseHook.OnMouseUp -= MouseMoved;
                 MouseHook.OnMouseUp += MouseMoved;
                 // Calculate Angle
                 double angle = MyHelper.GetAngleNew(position, 105);
