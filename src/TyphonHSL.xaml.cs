@@ -38,7 +38,7 @@ namespace WpfApplication1
         /// </summary>
         private double Svalue = 1.0;
         private string hex;
-        private UInt32 iAdv;
+        private UInt32 iColor;
         LinearGradientBrush linearGradientBrush;
         LinearGradientBrush SaturationLinearGradient;
         OmenColorReg myRegistry = new OmenColorReg();
@@ -560,7 +560,7 @@ namespace WpfApplication1
             Lvalue = (sRoundBright.Value / 100);
             Math.Round(Lvalue, 2);
             newColor = ConvertHSLtoRGB(doubleH, Svalue, Lvalue);
-            iAdv = Convert.ToUInt32(newColor, 16);
+            iColor = Convert.ToUInt32(newColor, 16);
             myFunc(newColor, iCurrZone, false, false);
         }
 
@@ -573,12 +573,12 @@ namespace WpfApplication1
                 Hvalue = (int)Math.Round(knob.Value * 1, 0);
                 doubleH = Convert.ToDouble(Hvalue);
                 strBright = sRoundBright.Value.ToString();
-                double myBold = Convert.ToDouble(strBright);
-                Lvalue = (myBold / 100);
+                double myBright = Convert.ToDouble(strBright);
+                Lvalue = (myBright / 100);
                 Math.Round(Lvalue, 2);
                 newColor = ConvertHSLtoRGB(doubleH, Svalue, Lvalue);
                 linearGradientBrush.GradientStops[1].Color = (Color)ColorConverter.ConvertFromString("#FF" + newColor);
-                iAdv = Convert.ToUInt32(newColor, 16);
+                iColor = Convert.ToUInt32(newColor, 16);
                 myFunc(newColor, iCurrZone, false, false);
             }
         }
@@ -613,9 +613,9 @@ namespace WpfApplication1
             }
             else if (iCurMode == 4)
             {
-                iAdv = Convert.ToUInt32(newColor, 16);
-                SettingsReg.Write(sCurrPro, "AudioA", iAdv);
-                SettingsReg.Write(sCurrPro, "AudioB", iAdv);
+                iColor = Convert.ToUInt32(newColor, 16);
+                SettingsReg.Write(sCurrPro, "AudioA", iColor);
+                SettingsReg.Write(sCurrPro, "AudioB", iColor);
             }
                 // bAll true tells the caller the colour went to every zone.
                 myFunc(newColor, iCurrZone, false, true);
@@ -627,16 +627,16 @@ namespace WpfApplication1
         /// </summary>
         private void WriteFinalColor(string sMode, int iZone)
         {
-            iAdv = Convert.ToUInt32(newColor, 16);
+            iColor = Convert.ToUInt32(newColor, 16);
 
             if (sMode == "Basic")
             {
                 string sZone = sMode + iZone;
-                SettingsReg.Write(sCurrPro, sZone, iAdv);
+                SettingsReg.Write(sCurrPro, sZone, iColor);
             }
             else if (sMode == "Audio")
             {
-                SettingsReg.Write(sCurrPro, sKeyName, iAdv);
+                SettingsReg.Write(sCurrPro, sKeyName, iColor);
             }
             else
             {
@@ -646,7 +646,7 @@ namespace WpfApplication1
 
                     // The subkey comes from sCurStep, not sMode. The shown callers pass sCurStep
                     // as sMode, so both agree.
-                    SettingsReg.Write(sCurrPro + "\\" + sCurStep, sZone, iAdv);
+                    SettingsReg.Write(sCurrPro + "\\" + sCurStep, sZone, iColor);
                 }
                
             }
@@ -766,21 +766,21 @@ namespace WpfApplication1
         /// Raised by the global hook on mouse-up. It clears the drag flag even when the button is
         /// released outside the knob, so the drag does not carry on.
         /// </summary>
-        private void MouseMoved(object sender, Point e)
+        private void MouseReleased(object sender, Point e)
         {
             _isPressed = false;
-            MouseHook.OnMouseUp -= MouseMoved;
+            MouseHook.OnMouseUp -= MouseReleased;
         }
-        private void BMouseMoved(object sender, Point e)
+        private void BMouseReleased(object sender, Point e)
         {
             _isBPressed = false;
-            MouseHook.OnMouseUp -= BMouseMoved;
+            MouseHook.OnMouseUp -= BMouseReleased;
         }
 
-        private void SMouseMoved(object sender, Point e)
+        private void SMouseReleased(object sender, Point e)
         {
             _isSPressed = false;
-            MouseHook.OnMouseUp -= SMouseMoved;
+            MouseHook.OnMouseUp -= SMouseReleased;
         }
 
         private void SliderB_MouseMove(object sender, MouseEventArgs e)
@@ -796,8 +796,8 @@ namespace WpfApplication1
                     if (_templateCanvasB == null) return;
                 }
                 Point position = e.GetPosition(_templateCanvasB);
-                MouseHook.OnMouseUp -= BMouseMoved;
-                MouseHook.OnMouseUp += BMouseMoved;
+                MouseHook.OnMouseUp -= BMouseReleased;
+                MouseHook.OnMouseUp += BMouseReleased;
                 // Calculate Angle
                 double angle = MyHelper.GetAngleSL(position, 59);
                 // Calculate Knob Value from Angle
@@ -815,7 +815,7 @@ namespace WpfApplication1
                 
                
 
-                iAdv = Convert.ToUInt32(newColor, 16);
+                iColor = Convert.ToUInt32(newColor, 16);
                 // bPressed true marks this as a live in-drag update.
                 myFunc(newColor, iCurrZone, true, false);
 
@@ -834,15 +834,15 @@ namespace WpfApplication1
                     if (_templateCanvasS == null) return;
                 }
                 Point position = e.GetPosition(_templateCanvasS);
-                MouseHook.OnMouseUp -= SMouseMoved;
-                MouseHook.OnMouseUp += SMouseMoved;
+                MouseHook.OnMouseUp -= SMouseReleased;
+                MouseHook.OnMouseUp += SMouseReleased;
                 // Calculate Angle
                 double angle = MyHelper.GetAngleSatu(position, 59);
                 Hvalue = (int)Math.Round((knob.Value) * 1, 0);
                 doubleH = Convert.ToDouble(Hvalue);
                 strBright = sRoundBright.Value.ToString();
-                double myBold = Convert.ToDouble(strBright);
-                Lvalue = (myBold / 100);
+                double myBright = Convert.ToDouble(strBright);
+                Lvalue = (myBright / 100);
                 Math.Round(Lvalue, 2);
                 newColor = ConvertHSLtoRGB(doubleH, Svalue, Lvalue);
                 myFunc(newColor, iCurrZone, true, false);
@@ -866,8 +866,8 @@ namespace WpfApplication1
                     if (_templateCanvas == null) return;
                 }
                 Point position = e.GetPosition(_templateCanvas);
-                MouseHook.OnMouseUp -= MouseMoved;
-                MouseHook.OnMouseUp += MouseMoved;
+                MouseHook.OnMouseUp -= MouseReleased;
+                MouseHook.OnMouseUp += MouseReleased;
                 // Calculate Angle
                 double angle = MyHelper.GetAngleNew(position, 105);
                 // Calculate Knob Value from Angle
@@ -876,14 +876,14 @@ namespace WpfApplication1
                 Hvalue = (int)Math.Round((knob.Value) * 1, 0);
                 doubleH = Convert.ToDouble(Hvalue);
                 strBright = sRoundBright.Value.ToString();
-                double myBold = Convert.ToDouble(strBright);
-                Lvalue = (myBold / 100);
+                double myBright = Convert.ToDouble(strBright);
+                Lvalue = (myBright / 100);
                 Math.Round(Lvalue, 2);
                 newColor = ConvertHSLtoRGB(doubleH, Svalue, Lvalue);
                 // The bright end of the gradient follows the current colour while dragging.
                 linearGradientBrush.GradientStops[1].Color = (Color)ColorConverter.ConvertFromString("#FF" + newColor);
                 // No callback is made here. The hue reaches the caller on mouse-up.
-                iAdv = Convert.ToUInt32(newColor, 16);
+                iColor = Convert.ToUInt32(newColor, 16);
             }
             
             
