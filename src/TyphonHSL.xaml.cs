@@ -288,10 +288,10 @@ namespace WpfApplication1
             {
                 // Each channel is two hex digits parsed as 0..255. For example, "FF8000" gives
                 // 255, 128 and 0.
-                int iRed = Convert.ToInt32((hex.Substring(2, 2)), 16);
-                int iGreen = Convert.ToInt32((hex.Substring(4, 2)), 16);
-                int iBlue = Convert.ToInt32((hex.Substring(6, 2)), 16);
-                ConvertRGBtoHSL(Convert.ToDouble(iRed), Convert.ToDouble(iGreen), Convert.ToDouble(iBlue));
+                int iRed = Convert.ToInt32(hex.Substring(2, 2), 16);
+                int iGreen = Convert.ToInt32(hex.Substring(4, 2), 16);
+                int iBlue = Convert.ToInt32(hex.Substring(6, 2), 16);
+                ConvertRGBtoHSL(iRed, iGreen, iBlue);
                 // For an eight-character value these last six characters are the same RRGGBB as
                 // above.
                 string strfin = hex.Substring(hex.Length - 6);
@@ -508,9 +508,8 @@ namespace WpfApplication1
         /// </summary>
         void ChkMouseDown(object sender, Point p)
         {
-            TyphonHSL main = this;
-            Point windowTopLeft = main.PointToScreen(new Point(0.0, 0.0));
-            Point windowBottomRight = main.PointToScreen(new Point(305, 380));
+            Point windowTopLeft = PointToScreen(new Point(0.0, 0.0));
+            Point windowBottomRight = PointToScreen(new Point(305, 380));
             if (p.X < windowTopLeft.X || p.Y < windowTopLeft.Y || p.X > windowBottomRight.X || p.Y > windowBottomRight.Y)
             {
                 if (iCurMode == 1 )
@@ -555,8 +554,8 @@ namespace WpfApplication1
         {
            
             // Hue is rounded to whole degrees before conversion.
-            Hvalue = (int)Math.Round(knob.Value * 1, 0);
-            doubleH = Convert.ToDouble(Hvalue);
+            Hvalue = (int)Math.Round(knob.Value, 0);
+            doubleH = Hvalue;
             Lvalue = (sRoundBright.Value / 100);
             Math.Round(Lvalue, 2);
             newColor = ConvertHSLtoRGB(doubleH, Svalue, Lvalue);
@@ -570,8 +569,8 @@ namespace WpfApplication1
             // Arrow keys on the knob are handled only while no mouse drag on it is in progress.
             if (_isPressed == false)
             {
-                Hvalue = (int)Math.Round(knob.Value * 1, 0);
-                doubleH = Convert.ToDouble(Hvalue);
+                Hvalue = (int)Math.Round(knob.Value, 0);
+                doubleH = Hvalue;
                 strBright = sRoundBright.Value.ToString();
                 double myBright = Convert.ToDouble(strBright);
                 Lvalue = (myBright / 100);
@@ -804,8 +803,8 @@ namespace WpfApplication1
                 sRoundBright.Value = (sRoundBright.Maximum - sRoundBright.Minimum) * angle / 3.839724354387525;
                 // The brightness arc was just set from the drag angle. Its value stays within
                 // 0..100 only while the angle stays within the range the formula maps onto it.
-                Hvalue = (int)Math.Round((knob.Value) * 1, 0);  
-                doubleH = Convert.ToDouble(Hvalue);
+                Hvalue = (int)Math.Round(knob.Value, 0);  
+                doubleH = Hvalue;
                 // The arc's 0..100 maps to lightness 0..1, so 75 gives 0.75.
                 Lvalue = (sRoundBright.Value / 100);
                 Math.Round(Lvalue, 2);
@@ -838,8 +837,8 @@ namespace WpfApplication1
                 MouseHook.OnMouseUp += SMouseReleased;
                 // Calculate Angle
                 double angle = MyHelper.GetAngleSatu(position, 59);
-                Hvalue = (int)Math.Round((knob.Value) * 1, 0);
-                doubleH = Convert.ToDouble(Hvalue);
+                Hvalue = (int)Math.Round(knob.Value, 0);
+                doubleH = Hvalue;
                 strBright = sRoundBright.Value.ToString();
                 double myBright = Convert.ToDouble(strBright);
                 Lvalue = (myBright / 100);
@@ -873,8 +872,8 @@ namespace WpfApplication1
                 // Calculate Knob Value from Angle
                 knob.Value = (knob.Maximum - knob.Minimum) * angle / (2 * Math.PI);
                 // As the angle goes from 0 to 2π the knob spans 0..360, so π gives hue 180.
-                Hvalue = (int)Math.Round((knob.Value) * 1, 0);
-                doubleH = Convert.ToDouble(Hvalue);
+                Hvalue = (int)Math.Round(knob.Value, 0);
+                doubleH = Hvalue;
                 strBright = sRoundBright.Value.ToString();
                 double myBright = Convert.ToDouble(strBright);
                 Lvalue = (myBright / 100);
