@@ -502,14 +502,13 @@ namespace WpfApplication1
 
         #region Functions
         /// <summary>
-        /// p is in screen coordinates. The window's own corners are mapped to screen with
-        /// PointToScreen. 305 and 380 match the Width and Height in the XAML and must change with
-        /// them. Presses inside the rectangle are ignored.
+        /// p is in screen coordinates. The window's own corners, (0, 0) and its Width and Height,
+        /// are mapped to screen with PointToScreen. Presses inside the rectangle are ignored.
         /// </summary>
         void ChkMouseDown(object sender, Point p)
         {
             Point windowTopLeft = PointToScreen(new Point(0.0, 0.0));
-            Point windowBottomRight = PointToScreen(new Point(305, 380));
+            Point windowBottomRight = PointToScreen(new Point(Width, Height));
             if (p.X < windowTopLeft.X || p.Y < windowTopLeft.Y || p.X > windowBottomRight.X || p.Y > windowBottomRight.Y)
             {
                 if (iCurMode == 1 )
